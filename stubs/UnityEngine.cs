@@ -145,6 +145,7 @@ namespace UnityEngine
         internal static List<(int frame, MonoBehaviour target, string method)> calls = new();
         static HashSet<MonoBehaviour> started = new();
         internal static List<T> All<T>() => GameObject.scene.SelectMany(o => o.components).OfType<T>().ToList();
+
         // One frame of Time.deltaTime, in the engine's order.
         public static void Frame()
         {
