@@ -9,7 +9,7 @@ public class PlayerController : MonoBehaviour
     public float jumpForce = 400f;
     public float LimitTime = 60f;
     float countTime;
-    float timemath;
+    float timeLeft;
 
     private bool isGround;
     public LayerMask groundLayer;
@@ -121,8 +121,8 @@ public class PlayerController : MonoBehaviour
         // The countdown runs in FixedUpdate, where Time.deltaTime is the fixed step. With
         // LimitTime 60 the display counts down from 60.00.
         countTime += Time.deltaTime;
-        timemath = LimitTime - countTime;
-        txt.text = timemath.ToString("f2");
+        timeLeft = LimitTime - countTime;
+        txt.text = timeLeft.ToString("f2");
         if (countTime > LimitTime)
         {
             Death();
