@@ -161,8 +161,7 @@ public class PlayerController : MonoBehaviour
             Debug.Log("aiueo");
             // Touching an enemy pushes the player left and up and sets speed and jump to zero.
             // Resetmath restores the values 30 and 400 one second later.
-            Vector2 PlayerReborn = new Vector2(-500, 250);
-            rb2d.AddForce(PlayerReborn);
+            rb2d.AddForce(new Vector2(-500, 250));
 
             jumpForce = 0;
             speed = 0;
